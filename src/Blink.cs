@@ -10,10 +10,10 @@ public class Blink : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (TextManager.instance != null) {
-			if (TextManager.instance.TypewriterMoving ()) {
+		if (TW_MultiStrings_Regular.instance != null) {
+			if (TW_MultiStrings_Regular.instance.TypewriterMoving ()) {
 				image.enabled = true;
-			} else if (TextManager.instance.TypewriterMoving () == false){
+			} else if (TW_MultiStrings_Regular.instance.TypewriterMoving () == false){
 				image.enabled = false;
 			}
 		}

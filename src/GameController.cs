@@ -609,7 +609,7 @@ public class GameController : MonoBehaviour {
 
     // skip a typed wrote if press once
     public void Skip() {
-        Typewriter.instance.SkipTypewriter();
+        TW_MultiStrings_Regular.instance.SkipTypewriter();
     }
 
     public void SetHandleAnswerAd() {

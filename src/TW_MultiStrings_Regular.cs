@@ -8,6 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class TW_MultiStrings_Regular : MonoBehaviour
 {
+    public static TW_MultiStrings_Regular instance;
     [HideInInspector] public int pointer;
 
     /// <summary>
@@ -18,7 +19,7 @@ public class TW_MultiStrings_Regular : MonoBehaviour
     public bool LaunchOnStart = true;
     /// <summary>
     /// This is counted in steps, not seconds. Each step adds 1 to time, and the index advances when
-    /// time equals timeOut. For example, 3 advances every third step of about 0.01 s.
+    /// time reaches timeOut. For example, 3 advances every third step of about 0.01 s.
     /// </summary>
     public float timeOut = 0.1f; //Время между появлением символов
     
@@ -43,6 +44,11 @@ public class TW_MultiStrings_Regular : MonoBehaviour
     /// </summary>
     private static string[] PointerSymbols = new string[5] { "None", "<", "_", "|", ">" };
 
+
+    private void Awake()
+    {
+        instance = this;
+    }
 
     private void Start()
     {
@@ -235,7 +241,7 @@ public class TW_MultiStrings_Regular : MonoBehaviour
 
     void CharIndexPlus()
     {
-        if (time == timeOut)
+        if (time >= timeOut)
         {
             time = 0;
             сharIndex = сharIndex + 1;
