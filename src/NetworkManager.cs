@@ -19,6 +19,8 @@ public class NetworkManager : MonoBehaviour {
 	float nextActionTime;
 
 	int timer = 5;
+	[SerializeField]
+	string address = "http://google.com";
 	void Awake(){
 		instance = this;
 	}
@@ -38,7 +40,7 @@ public class NetworkManager : MonoBehaviour {
 	/// </summary>
 	IEnumerator checkInternetConnection(){
 		while (true) {
-			WWW www = new WWW ("http://google.com");
+			WWW www = new WWW (address);
 			yield return new WaitForSeconds (1);
 			if (www.isDone && www.bytesDownloaded > 0) {
 			    print ("You're connected to the internet");
