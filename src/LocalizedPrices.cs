@@ -23,20 +23,18 @@ public class LocalizedPrices : MonoBehaviour
 		{
 
 			Debug.Log("text contains 1");
-			// Replacement runs in order 1, 2, 3, so a digit that a price string brings in can be
-			// swapped again by a later step.
+			// Only the label's own digit is swapped, so a digit that a price string brings in
+			// is left as it is.
 			text.text = text.text.Replace("1", prices[0]);
 
 		}
-		
-		if (text.text.Contains("2"))
+		else if (text.text.Contains("2"))
 		{
 			Debug.Log("text contains 2");
 			text.text = text.text.Replace("2", prices[1]);
 
 		}
-		
-		if (text.text.Contains("3"))
+		else if (text.text.Contains("3"))
 		{
 			Debug.Log("text contains 3");
 			text.text = text.text.Replace("3",prices[2]);

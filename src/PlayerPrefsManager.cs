@@ -19,8 +19,8 @@ public class PlayerPrefsManager: MonoBehaviour {
 	const string GETUSED_ANSWERS = "used_answers";
 	
 	public static void SetMasterVolume(float volume){
-		// Both ends are excluded, so exactly 0 or 1 is rejected and logged.
-		if(volume > 0f && volume < 1f){
+		// Both ends are taken, as in SetDifficulty; anything outside 0..1 is rejected and logged.
+		if(volume >= 0f && volume <= 1f){
 			PlayerPrefs.SetFloat(MASTER_VOLUME_KEY, volume);
 		}
 		else{
