@@ -101,6 +101,8 @@ public abstract class GameTest : IDisposable
 		game.answerPlaceHolder = Add<Canvas>("Canvas/AnswerPlaceHolder");
 		Add<Text>("Canvas/AnswerPlaceHolder/Text");
 		Add<Text>("Canvas/Tag");
+		Add<Text>("Canvas/Hint");
+		Add<Button>("Canvas/Hint Button");
 		Add<Text>("Canvas/NoPurchaseAvail");
 		foreach (FieldInfo field in typeof(GameController).GetFields().Where(f => f.FieldType == typeof(Canvas) && f.GetValue(game) == null))
 			field.SetValue(game, Add<Canvas>("Canvas/" + field.Name));
