@@ -35,7 +35,7 @@ namespace UnityEngine
 	}
 
 	public enum TextAnchor { UpperLeft, MiddleCenter }
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public enum RenderMode { ScreenSpaceOverlay }
 
 	public static class Mathf
 	{
@@ -77,14 +77,12 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		// The game's Resources folder is copied beside the build.
+		// The game's Resources folder, copied beside the build, holds its music tracks.
 		public static Object Load(string path)
 		{
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
 			string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
-			if (file == null) return null;
-			string name = Path.GetFileName(path);
-			return new[] { ".wav", ".ogg", ".mp3" }.Contains(Path.GetExtension(file)) ? new AudioClip { name = name } : new TextAsset(File.ReadAllText(file)) { name = name };
+			return file == null ? null : new AudioClip { name = Path.GetFileName(path) };
 		}
 
 		public static Object GetBuiltinResource(Type type, string path)

@@ -6,8 +6,8 @@ using System.Linq;
 
 namespace UnityEngine.Purchasing
 {
-	public enum ProductType { Consumable, NonConsumable }
-	public enum PurchaseProcessingResult { Complete, Pending }
+	public enum ProductType { NonConsumable }
+	public enum PurchaseProcessingResult { Complete }
 	public enum PurchaseFailureReason { PaymentDeclined }
 
 	public interface IExtensionProvider { }

@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine.Video, the video renderer: a VideoPlayer prepares its clip a frame
-// after the clip is set (with playOnAwake) or Prepare is called, then, once played, plays for the
-// clip's length as frames pass, with a texture to show.
+// after the clip is set (with playOnAwake), then, once played, plays for the clip's length as
+// frames pass, with a texture to show.
 namespace UnityEngine.Video
 {
-	public enum VideoSource { VideoClip, Url }
+	public enum VideoSource { VideoClip }
 	public enum VideoAudioOutputMode { None, AudioSource }
 
 	public class VideoClip : Object
@@ -34,8 +34,6 @@ namespace UnityEngine.Video
 				preparing = playOnAwake;
 			}
 		}
-
-		public void Prepare() => preparing = true;
 
 		public void Play()
 		{
