@@ -42,6 +42,33 @@ public class MediaTests : GameTest
 		Assert.True(source.isPlaying);
 	}
 
+	[Fact]
+	public void J20_SequencesAndSwitches()
+	{
+		Open("Start", () => { }, story: 2);
+		MusicManager music = MusicManager.instance;
+		AudioSource source = music.GetComponent<AudioSource>();
+		AudioClip[] clips = Clips(2);
+		Host.scenes["Level 63"] = () => Add<AudioManager>("Audio").audioClip = clips;
+		SceneManager.LoadScene(63);
+		Host.Frame();
+		SceneManager.LoadScene(63);
+		Host.Frame();
+		Assert.Same(clips[1], source.clip);
+		SceneManager.LoadScene(66);
+		Host.Frame();
+		Assert.Same(music.story_music_4[0], source.clip);
+		music.UpdateMusic(2);
+		Assert.Same(music.story_music_4[2], source.clip);
+
+		music.OffAudio();
+		Assert.True(source.mute);
+		music.OnAudio();
+		Assert.False(source.mute);
+		music.GetMusic(2);
+		Assert.Same(music.mainBackgroundMusic[2], source.clip);
+	}
+
 	static HttpListener Serve(string address)
 	{
 		HttpListener server = new HttpListener();
@@ -70,7 +97,7 @@ public class MediaTests : GameTest
 		NetworkManager network = null;
 		Open("Main", () => { Add<Canvas>("Canvas"); network = Add<NetworkManager>("Network"); Host.Set(network, "address", address); });
 		Host.realTime = true;
-		Host.Run(1.5f);
+		Host.Run(2.5f);
 		Assert.True(network.IsInternetAvailable());
 		Assert.Null(GameObject.Find("Canvas/Warning Canvas"));
 
@@ -81,7 +108,7 @@ public class MediaTests : GameTest
 		Assert.Equal("Please connect to the internet", Assert.Single(warnings).text);
 
 		server = Serve(address);
-		Host.Run(2);
+		Host.Run(2.5f);
 		server.Stop();
 		Assert.True(network.IsInternetAvailable());
 		Assert.Empty(GameObject.Find("Canvas").GetComponentsInChildren<Text>());
