@@ -11,7 +11,7 @@ public class MediaTests : GameTest
 	[Fact]
 	public void J20_Music()
 	{
-		Open("Start", () => { });
+		Open("Start", () => { }, story: 2);
 		MusicManager music = MusicManager.instance;
 		AudioSource source = music.GetComponent<AudioSource>();
 		AudioClip[] clips = Clips(2);
@@ -40,16 +40,8 @@ public class MediaTests : GameTest
 		TextController.instance.Next();
 		Assert.Equal("1", source.clip.name);
 		Assert.True(source.isPlaying);
-	}
 
-	[Fact]
-	public void J20_SequencesAndSwitches()
-	{
-		Open("Start", () => { }, story: 2);
-		MusicManager music = MusicManager.instance;
-		AudioSource source = music.GetComponent<AudioSource>();
-		AudioClip[] clips = Clips(2);
-		Host.scenes["Level 63"] = () => Add<AudioManager>("Audio").audioClip = clips;
+		Host.scenes["Level 63"] = Host.scenes["Level 20"];
 		SceneManager.LoadScene(63);
 		Host.Frame();
 		SceneManager.LoadScene(63);

@@ -122,7 +122,7 @@ public class StoryTests : GameTest
 	public void J08_StoryMedia()
 	{
 		TextController story = null;
-		Open("Story1_Main", () => story = Story("Title/A door IMAGE 2/A film VIDEO 1/Plain words"));
+		Open("Story1_Main", () => story = Story("Title/A door IMAGE 2/VIDEO 1/Plain words"));
 		TextureManager textures = TextureManager.instance;
 		Host.Run(1);
 		story.Next();
@@ -130,13 +130,15 @@ public class StoryTests : GameTest
 		Assert.Same(textures.sprites[1], textures.spriteImage.sprite);
 		Assert.True(textures.spriteImage.enabled);
 
+		// A line with only a video: Next stays hidden while it is prepared and while it plays.
 		story.Next();
 		Assert.Null(textures.spriteImage.sprite);
-		Host.Frame(2);
+		Host.Frame();
+		Assert.False(NextShown);
+		Host.Frame();
 		Assert.True(textures.videoImage.enabled);
 		Host.Run(0.5f);
 		Assert.True(textures.VideoPlaying());
-		Assert.Equal("A film ", story.text_placeholder.text);
 		Assert.False(NextShown);
 		Assert.Equal("film", textures.videoImage.texture.name);
 		Assert.Equal(Color.white, textures.videoImage.color);
