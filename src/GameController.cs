@@ -350,8 +350,8 @@ public class GameController : MonoBehaviour {
             // see the spend; at zero the get-more canvas opens instead.
             curAnswers--;
             DataManager.Instance.curAnswers = curAnswers;
-            ShowAnswer();
             PlayerPrefsManager.SetUsedAnswer(story_key, answer_key);
+            ShowAnswer();
         }
         else if (curAnswers <= 0)
         {
@@ -374,9 +374,9 @@ public class GameController : MonoBehaviour {
     }
 
     public void ShowAnswer() {
-        // Story 4 hands the answer to UIManager instead of showing it in the placeholder.
+        // Story 4 hands the keypad's current digit to UIManager instead of showing it in the placeholder.
         if (story_key.Equals(4)) {
-            UIManager.instance.getKey(answer);
+            UIManager.instance.getKey(Answers.Instance.GetAnswer(story_key, answer_key));
         }
         else
         {
@@ -493,8 +493,8 @@ public class GameController : MonoBehaviour {
         }
         else if (story_key.Equals(4))
         {
-            //char 4
-            hintImg.GetComponentInChildren<Text>().text = Hints.Instance.GetHint(story_key, answer_key);
+            //char 4: one hint for the whole code
+            hintImg.GetComponentInChildren<Text>().text = Hints.Instance.GetHint(story_key, 0);
         }
         else if (answer_key < 2 || answer_key > 2)
         {

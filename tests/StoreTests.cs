@@ -14,6 +14,13 @@ public class StoreTests : GameTest
 		return game;
 	}
 
+	// Story 4's keypad scene.
+	static GameController Keypad()
+	{
+		Open("KeyLock", () => { Game(4, 0); Add<UIManager>("UIManager"); Add<Image>("Canvas/Screen/Panel"); Add<Text>("Canvas/Screen/Panel/Text"); });
+		return GameController.Instance;
+	}
+
 	[Fact]
 	public void J09_TypedAnswer()
 	{
@@ -79,8 +86,10 @@ public class StoreTests : GameTest
 		Assert.Equal(2, DataManager.Instance.curHints);
 		Assert.Equal("No more available hints for this question", Find("Canvas/Tag").text);
 
-		game = Store(4, 0);
-		game.OpenHintPanel();
+		// Story 4's one hint, after a key has moved the position on.
+		game = Keypad();
+		UIManager.instance.getKey("2");
+		game.UseHint();
 		Assert.StartsWith("Thomas have seen Elizabeth", game.hintCanvas.GetComponentInChildren<Text>().text);
 	}
 
@@ -111,10 +120,20 @@ public class StoreTests : GameTest
 
 		game.OpenAnsPanel();
 		Assert.True(game.ansCanvas.enabled);
+
+		// Story 4 types the digit of the keypad's position and marks that position used.
+		PlayerPrefsManager.SetAnswersAvail(2);
+		game = Keypad();
+		game.UseAnswers();
+		UIManager.instance.getKey("4");
+		game.UseAnswers();
+		Assert.Equal("246", Find("Canvas/Screen/Panel/Text").text);
+		Assert.True(PlayerPrefsManager.GetUsedAnswer(4, 0) && PlayerPrefsManager.GetUsedAnswer(4, 2));
+		Assert.False(PlayerPrefsManager.GetUsedAnswer(4, 1) || PlayerPrefsManager.GetUsedAnswer(4, 3));
 	}
 
 	[Fact]
-	public void J11_AnswerPackIsFreeAndStory4TypesTheDigit()
+	public void J11_AnswerPackIsFree()
 	{
 		PlayerPrefsManager.SetAnswerPack();
 		GameController game = Store(1, 3);
@@ -122,10 +141,6 @@ public class StoreTests : GameTest
 		Assert.Equal("doll", game.answerPlaceHolder.GetComponentInChildren<Text>().text);
 		Assert.Equal(0, DataManager.Instance.curAnswers);
 		Assert.False(PlayerPrefsManager.GetUsedAnswer(1, 3));
-
-		Open("KeyLock", () => { Game(4, 0); Add<UIManager>("UIManager"); Add<Image>("Canvas/Screen/Panel"); Add<Text>("Canvas/Screen/Panel/Text"); });
-		GameController.Instance.UseAnswers();
-		Assert.Equal("2", Find("Canvas/Screen/Panel/Text").text);
 	}
 
 	[Fact]
