@@ -119,6 +119,7 @@ public class LevelManager : MonoBehaviour {
     public void RestartDeleteStory(int storyKey) {
         // delete prefs
         PlayerPrefsManager.DeleteStoryPref(DataManager.Instance.story_key);
+        DataManager.Instance.story_index = 0;
 
         switch (storyKey) {
             case 1:
@@ -129,6 +130,7 @@ public class LevelManager : MonoBehaviour {
     }
 
     public void RestartStory(int storyKey) {
+        DataManager.Instance.story_index = 0;
         switch (storyKey) {
             case 1:
                 LoadLevel("1EscapeScene_01");

@@ -38,10 +38,11 @@ public class TextController : MonoBehaviour {
 	story_key = DataManager.Instance.story_key;
 	
 	// Resumes from a saved checkpoint only when one exists and the caller asked to continue from
-	// it.
+	// it; the request is used once, here.
 	if (PlayerPrefsManager.GetCheckpoint(story_key) != 0 && DataManager.Instance.fromCheckpoint)	{
 			DataManager.Instance.story_index = PlayerPrefsManager.GetCheckpoint(DataManager.Instance.story_key);
 	}
+	DataManager.Instance.fromCheckpoint = false;
 		if(text_placeholder != null){
 			text_placeholder.text = string.Empty;
 		}

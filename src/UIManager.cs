@@ -243,6 +243,7 @@ public class UIManager : MonoBehaviour {
 	} 
 
 	public void RestartStory() {
+		DataManager.Instance.story_index = 0;
 		SceneManager.LoadScene (levelChosen);
 	}
 		

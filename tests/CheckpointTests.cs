@@ -9,7 +9,7 @@ public class CheckpointTests : GameTest
 	{
 		PlayerPrefsManager.SetCheckpoint(1, 7);
 		Host.Reset(keepPrefs: true);
-		Host.buildList = new[] { "Start", "Main", "Story1_Main", "Story2_Main", "Level 4", "Level 5", "Level 6", "Level 7" };
+		Host.buildList = new[] { "Start", "Main", "Story1_Main", "Story2_Main", "Level 4", "Level 5", "Level 6", "Level 7", "Chapter_1_RM" };
 		LevelManager levels = null;
 		Text nav = null;
 		Open("Start", () =>
@@ -34,13 +34,18 @@ public class CheckpointTests : GameTest
 
 		// Other stories load the given level, which resumes at the saved line.
 		PlayerPrefsManager.SetCheckpoint(2, 2);
-		Host.scenes["Story2_Main"] = () => Story("Title/one/two/three");
+		Host.scenes["Story2_Main"] = Host.scenes["Chapter_1_RM"] = () => { Story("Title/one/two/three"); levels = Add<LevelManager>("LevelManager"); };
 		levels = Levels();
 		DataManager.Instance.story_key = 2;
 		levels.LoadCheckpoint("Story2_Main");
 		Host.Run(1);
 		Assert.Equal("Story2_Main", Scene);
 		Assert.Equal("two", TextController.instance.text_placeholder.text);
+
+		// A restart after it starts again at the title.
+		levels.RestartStory(2);
+		Host.Run(1);
+		Assert.Equal("Title", TextController.instance.title.text);
 	}
 
 	[Fact]
