@@ -125,12 +125,14 @@ public class MusicManager : MonoBehaviour {
 	public void OffAudio()
 	{
 		audioSource.mute = true;
+		DataManager.Instance.audioOff = true;
 		Debug.Log (" " + audioSource.mute);
 	}
 
 	public void OnAudio()
 	{
 		audioSource.mute = false;
+		DataManager.Instance.audioOff = false;
 	}
 
 	void ResetIndex()
@@ -152,7 +154,7 @@ public class MusicManager : MonoBehaviour {
       }
 		else if (level >= 3 && level <= 58) {
 			if(AudioManager.instance != null)
-				story_music_1 = AudioManager.instance.audioClip;
+				story_music_1 [level] = AudioManager.instance.audioClip [0];
 			music = story_music_1 [level];
 			while (music == null && level > 0) {
 				level--;

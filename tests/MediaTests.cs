@@ -24,6 +24,10 @@ public class MediaTests : GameTest
 		Host.Frame();
 		Assert.True(source.mute);
 		DataManager.Instance.audioOff = false;
+		music.GetMusic(2);
+		Assert.Same(music.mainBackgroundMusic[2], source.clip);
+		music.GetMusic(20);
+		Assert.Same(clips[0], source.clip);
 
 		SceneManager.LoadScene(1);
 		Host.Frame();
@@ -54,11 +58,11 @@ public class MediaTests : GameTest
 		Assert.Same(music.story_music_4[2], source.clip);
 
 		music.OffAudio();
+		Host.Frame();
 		Assert.True(source.mute);
 		music.OnAudio();
+		Host.Frame();
 		Assert.False(source.mute);
-		music.GetMusic(2);
-		Assert.Same(music.mainBackgroundMusic[2], source.clip);
 	}
 
 	static HttpListener Serve(string address)
