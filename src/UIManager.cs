@@ -72,9 +72,9 @@ public class UIManager : MonoBehaviour {
 			}
 
 		}
-		// This runs after the branch above, so a complete book re-enables the first chapter toggle
-		// even when it was just locked.
-		if (DataManager.Instance.BookComplete()) {
+		// This runs after the branch above, so a complete book re-enables the first chapter toggle,
+		// where the scene has one, even when it was just locked.
+		if (DataManager.Instance.BookComplete() && GameObject.Find ("Canvas/Chapter1") != null) {
 			Toggle t = GameObject.Find ("Canvas/Chapter1").GetComponent<Toggle> ();
 			t.interactable = true;
 		}

@@ -117,6 +117,13 @@ public abstract class GameTest : IDisposable
 		return game;
 	}
 
+	// Story 4's keypad scene.
+	protected static GameController Keypad()
+	{
+		Open("KeyLock", () => { Game(4, 0); Add<UIManager>("UIManager"); Add<Image>("Canvas/Screen/Panel"); Add<Text>("Canvas/Screen/Panel/Text"); });
+		return GameController.Instance;
+	}
+
 	// A story scene reading text, with its media, Next button, blink, decision and warning canvases.
 	protected static TextController Story(string text)
 	{

@@ -175,9 +175,10 @@ public class LobbyTests : GameTest
 	[Fact]
 	public void J19_Keypad()
 	{
-		UIManager ui = Lobby("KeyLock", 4);
-		Add<Image>("Canvas/Screen/Panel");
-		Text screen = Add<Text>("Canvas/Screen/Panel/Text");
+		for (int story = 1; story <= 3; story++) PlayerPrefsManager.SetStoryComplete(story);
+		Keypad();
+		UIManager ui = UIManager.instance;
+		Text screen = Get<Text>("Canvas/Screen/Panel/Text");
 		foreach (char key in "123456") ui.getKey(key.ToString());
 		Assert.Equal("123456", screen.text);
 		Host.Run(1.1f);
@@ -190,5 +191,10 @@ public class LobbyTests : GameTest
 		Host.Run(1.1f);
 		Assert.True(PlayerPrefsManager.IsStoryComplete(4));
 		Assert.Equal("Story Lobby", Scene);
+
+		// With the book complete, a scene without chapter toggles still takes keys.
+		Keypad();
+		UIManager.instance.getKey("2");
+		Assert.Equal("2", Get<Text>("Canvas/Screen/Panel/Text").text);
 	}
 }

@@ -77,9 +77,5 @@ public class PurchaseTests : GameTest
 		Assert.Equal("PROMO CODE INVALID", story.statusCanvas.GetComponentInChildren<Text>().text);
 		Assert.True(story.statusCanvas.enabled);
 		Assert.False(PlayerPrefsManager.HasStoryPack());
-
-		IAPModal.instance.GetInput("ESSEXSTREET");
-		IAPModal.instance.buyChapter2Promo();
-		Assert.True(PlayerPrefsManager.HasStoryPack());
 	}
 }

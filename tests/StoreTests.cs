@@ -14,13 +14,6 @@ public class StoreTests : GameTest
 		return game;
 	}
 
-	// Story 4's keypad scene.
-	static GameController Keypad()
-	{
-		Open("KeyLock", () => { Game(4, 0); Add<UIManager>("UIManager"); Add<Image>("Canvas/Screen/Panel"); Add<Text>("Canvas/Screen/Panel/Text"); });
-		return GameController.Instance;
-	}
-
 	[Fact]
 	public void J09_TypedAnswer()
 	{
