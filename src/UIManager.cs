@@ -428,7 +428,8 @@ public class UIManager : MonoBehaviour {
 		bool accept;
 
 		// A match marks story 4 complete and loads the lobby. A miss shows "Invalid" for one
-		// second and clears pin and key_pass, so entry restarts empty.
+		// second and clears pin, key_pass and GameController's answer_key, so entry restarts
+		// empty at the first position.
 		if (pin.Equals("246606")) {
 			accept = true;
 			keyholder.text = "Welcome";
@@ -443,6 +444,7 @@ public class UIManager : MonoBehaviour {
 			pin = null;
 			key_pass = null;
 			key_pass = new List<string>();
+			GameController.Instance.answer_key = 0;
 		}
 
 	}

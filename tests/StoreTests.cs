@@ -115,7 +115,7 @@ public class StoreTests : GameTest
 		Assert.True(game.ansCanvas.enabled);
 
 		// Story 4 types the digit of the keypad's position and marks that position used.
-		PlayerPrefsManager.SetAnswersAvail(2);
+		PlayerPrefsManager.SetAnswersAvail(3);
 		game = Keypad();
 		game.UseAnswers();
 		UIManager.instance.getKey("4");
@@ -123,6 +123,12 @@ public class StoreTests : GameTest
 		Assert.Equal("246", Find("Canvas/Screen/Panel/Text").text);
 		Assert.True(PlayerPrefsManager.GetUsedAnswer(4, 0) && PlayerPrefsManager.GetUsedAnswer(4, 2));
 		Assert.False(PlayerPrefsManager.GetUsedAnswer(4, 1) || PlayerPrefsManager.GetUsedAnswer(4, 3));
+
+		// After a wrong pin the keypad starts over at its first position.
+		for (int i = 0; i < 3; i++) UIManager.instance.getKey("1");
+		Host.Run(2.1f);
+		game.UseAnswers();
+		Assert.Equal("2", Find("Canvas/Screen/Panel/Text").text);
 	}
 
 	[Fact]
