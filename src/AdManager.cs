@@ -71,12 +71,23 @@ public class AdManager : MonoBehaviour {
                 break;
             case ShowResult.Skipped:
                 Debug.Log("Ad skipped. Son, I am dissapointed in you");
+                DropPendingReward();
                 break;
             case ShowResult.Failed:
                 Debug.Log("I swear this has never happened to me before");
+                DropPendingReward();
                 break;
         }
         
+    }
+
+    // A skipped or failed ad gives nothing and drops the pending reward, so the next ad pays only its own.
+    void DropPendingReward()
+    {
+        if (GameController.Instance.GetHandleAnswerAd())
+            GameController.Instance.SetHandleAnswerAd();
+        if (GameController.Instance.GetHandleHintAd())
+            GameController.Instance.SetHandleHintAd();
     }
 
     IEnumerator WaitForAd()

@@ -214,7 +214,7 @@ public class StoreTests : GameTest
 		Assert.Equal(2, DataManager.Instance.curHints);
 		Assert.Equal("Great! You have 2 free hints", Find("Canvas/IAPCanvas/Panel/Text").text);
 
-		// Skipped or failed gives nothing; PlayAd gives nothing.
+		// Skipped or failed gives nothing and drops the pending reward; PlayAd gives nothing.
 		game.SetHandleHintAd();
 		Host.adResult = ShowResult.Skipped;
 		AdManager.instance.ShowAd();
@@ -223,7 +223,10 @@ public class StoreTests : GameTest
 		Host.adResult = ShowResult.Finished;
 		AdManager.instance.PlayAd();
 		Assert.Equal(2, DataManager.Instance.curHints);
-		Assert.True(game.GetHandleHintAd());
+		Assert.False(game.GetHandleHintAd());
+		game.SetHandleHintAd();
+		AdManager.instance.ShowAd();
+		Assert.Equal(4, DataManager.Instance.curHints);
 
 		// With no store in story 1, a finished ad goes on to the next scene.
 		game.storeCanvas = null;
