@@ -51,9 +51,9 @@ public class StreamVideo : MonoBehaviour
 
         //Assign the Video Clip to an ImageSource
         videoPlayer.clip = videoToPlay;
+        videoPlayer.Prepare();
 
-        // With playOnAwake set, assigning the clip starts preparation; the image stays black until
-        // the first frame is ready.
+        // The image stays black until the first frame is ready.
         while (!videoPlayer.isPrepared)
         {
             image.color = Color.black;

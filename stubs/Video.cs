@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Video, the video renderer: a VideoPlayer prepares its clip a frame
-// after the clip is set (with playOnAwake), then, once played, plays for the clip's length as
-// frames pass, with a texture to show.
+// after Prepare is called, then, once played, plays for the clip's length as frames pass, with a
+// texture to show.
 namespace UnityEngine.Video
 {
 	public enum VideoSource { VideoClip }
@@ -30,10 +30,11 @@ namespace UnityEngine.Video
 			set
 			{
 				current = value;
-				isPrepared = isPlaying = false;
-				preparing = playOnAwake;
+				isPrepared = isPlaying = preparing = false;
 			}
 		}
+
+		public void Prepare() => preparing = true;
 
 		public void Play()
 		{
