@@ -58,7 +58,7 @@ public class MusicManager : MonoBehaviour {
 				story_music_3 = AudioManager.instance.audioClip;
 				AudioManager.instance.audioClip = null;
 			}
-			AudioClip audioclip = story_music_3 [index_3];
+			AudioClip audioclip = story_music_3 != null ? story_music_3 [index_3] : null;
 			if (audioclip) {
 				index_3++;
 				PlayAudio (audioclip);
@@ -139,6 +139,7 @@ public class MusicManager : MonoBehaviour {
 	{
 		index_3 = 0;
 		index_2 = 0;
+		index_4 = 0;
 	}
 
 	public void GetMusic(int level)

@@ -44,6 +44,11 @@ public class MediaTests : GameTest
 		TextController.instance.Next();
 		Assert.Equal("1", source.clip.name);
 		Assert.True(source.isPlaying);
+		// Once more without the scene's AudioManager, after the taken clips were cleared.
+		Host.scenes.Remove("Level 60");
+		SceneManager.LoadScene(60);
+		Host.Frame();
+		Assert.Equal("1", source.clip.name);
 
 		Host.scenes["Level 63"] = Host.scenes["Level 20"];
 		SceneManager.LoadScene(63);
@@ -51,6 +56,16 @@ public class MediaTests : GameTest
 		SceneManager.LoadScene(63);
 		Host.Frame();
 		Assert.Same(clips[1], source.clip);
+		SceneManager.LoadScene(66);
+		Host.Frame();
+		Assert.Same(music.story_music_4[0], source.clip);
+		// As many loads as clips, then a menu: the next load starts the sequence over.
+		SceneManager.LoadScene(66);
+		Host.Frame();
+		SceneManager.LoadScene(66);
+		Host.Frame();
+		SceneManager.LoadScene(1);
+		Host.Frame();
 		SceneManager.LoadScene(66);
 		Host.Frame();
 		Assert.Same(music.story_music_4[0], source.clip);
