@@ -338,6 +338,10 @@ public class TextController : MonoBehaviour {
 	public void SkipTyping(){
 		// Setting i to the full length makes the running coroutine skip its remaining characters.
 		i = sentence.Length;
+		if (DataManager.Instance.story_index == 0 && title != null){
+			title.text = sentence;
+			return;
+		}
 		text_placeholder.text = string.Empty;
 		text_placeholder.text = sentence;
 	}

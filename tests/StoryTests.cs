@@ -12,6 +12,7 @@ public class StoryTests : GameTest
 		TextController story = null;
 		Open("Story1_Main", () => story = Story("The Title/First line/Second line"));
 		Image blink = GameObject.Find("Canvas/Blink").GetComponent<Image>();
+		story.SkipTyping();
 		Host.Run(1);
 		Assert.Equal("The Title", story.title.text);
 		Assert.Equal("", story.text_placeholder.text);
