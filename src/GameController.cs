@@ -237,6 +237,7 @@ public class GameController : MonoBehaviour {
 			DisableStore ();
 		}
 		ansCanvas.enabled = !ansCanvas.enabled;
+		ansCanvasOpen = ansCanvas.enabled;
 	}
 
 	// controls the store ui
@@ -285,11 +286,13 @@ public class GameController : MonoBehaviour {
             srt.position = new Vector2(stx + 50, srt.position.y);
             storyCompStore.enabled = !storyCompStore.enabled;
             storeCanvas.enabled = !storeCanvas.enabled;
+            storeOpen = storeCanvas.enabled;
             Debug.Log("NO ANSWER PACK && COMPLETE STORY - SHOW 2 CANVAS");
         }
         else if (!hasAnswerPack && !storyComplete) //no answer pack && incomplete story
         {
             storeCanvas.enabled = !storeCanvas.enabled;
+            storeOpen = storeCanvas.enabled;
             Debug.Log("NO ASNWER PACK && INCOMPLETE STORY - SHOW ANSWER PACK ONLY");
         }
 
@@ -509,6 +512,7 @@ public class GameController : MonoBehaviour {
         }
 
         hintCanvas.enabled = !hintCanvas.enabled;
+        hintCanvasOpen = hintCanvas.enabled;
         // The hint hides itself after 7 seconds; toggling right after means a second open within
         // that time closes it.
         StartCoroutine(TimerCanvas(hintCanvas, 7));

@@ -390,7 +390,8 @@ public class UIManager : MonoBehaviour {
 	public void getKey(string key) {
 		// At most six keys are taken, because Count is 0 to 5 before adding. pin starts null, and
 		// concatenating null gives just the key.
-		if (key_pass.Count <= 5) {
+		bool taken = key_pass.Count <= 5;
+		if (taken) {
 			key_pass.Add (key);
 			GameController.Instance.answer_key++;
 			pin = pin + key;
@@ -398,9 +399,8 @@ public class UIManager : MonoBehaviour {
 			
 		Text keyholder = ShowKey ();
 
-		// Count stays at 6 until a failed check resets it, so each extra press starts another
-		// check.
-		if (key_pass.Count == 6) {
+		// Only the key that makes six starts the check; presses while it waits are not taken.
+		if (taken && key_pass.Count == 6) {
 			StartCoroutine (ValidateKey (keyholder));
 		}
 
